@@ -136,6 +136,7 @@ namespace IssueGaugeExtension {
             return;
         }
         // Clears the bars while a scan is loading; LoadEnded then redraws them.
+        lastNumberOfIssues = 0;
         f.Reset();
     }
 
@@ -185,6 +186,7 @@ namespace IssueGaugeExtension {
             f.BeginInvoke(new System.EventHandler<ResetScanDataEventArgs>(this.Scan_ScanDataReset), new object[] { sender, e });
             return;
         }
+        lastNumberOfIssues = 0;
         f.Reset();
     }
 
@@ -203,13 +205,12 @@ namespace IssueGaugeExtension {
                     // The absolute value still sets the interval. Example: -2000 turns the gauge
                     // off and polls every 2000 ms.
                     refreshInterval = -ri;
-                } else {
+                } else if (ri > 0) {
                     disableIssueGauge = false;
                     refreshInterval = ri;
                 }
                 rk.Close();
-                // A value of 0 makes the timer throw, which the catch absorbs, keeping the old
-                // interval.
+                // A value of 0 changes nothing, keeping the old settings.
                 if (timer != null && timer.Interval != refreshInterval)
                     timer.Interval = refreshInterval;
             }
