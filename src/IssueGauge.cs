@@ -194,7 +194,7 @@ namespace IssueGaugeExtension {
          try {
              string p = @"SOFTWARE\Watchfire\AppScan";
              string value = "IssueGaugeInterval";
-            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(p);
+            using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(p))
             if (rk != null) {         
                 // Defaults to 1300 ms when the value is absent; a non-integer value throws and is
                 // ignored, leaving the previous settings.
