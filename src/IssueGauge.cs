@@ -17,7 +17,7 @@ namespace IssueGaugeExtension {
   /// </summary>
   public class IssueGauge : IExtensionLogic
   {
-    private UserControlPanel f;
+    private UserControlPanel gaugePanel;
     private IAppScan appscan;
     private System.Windows.Forms.Timer timer;
     private int lastNumberOfIssues;
@@ -45,8 +45,8 @@ namespace IssueGaugeExtension {
         appscan.Scan.TestStarting += new System.EventHandler<TestStartingEventArgs>(this.Scan_TestStarting);
         appscan.Scan.ScanData.IssueTypeSeverityChanged += new System.EventHandler<IssueTypeSeverityChangedEventArgs>(this.ScanData_IssueTypeSeverityChanged);
 
-        f = new UserControlPanel();
-        DashboardPanel panel= new DashboardPanel(Strings.Instance.GetString("IssueGauge"), f, Strings.Instance.GetString("Description")); 
+        gaugePanel = new UserControlPanel();
+        DashboardPanel panel= new DashboardPanel(Strings.Instance.GetString("IssueGauge"), gaugePanel, Strings.Instance.GetString("Description")); 
 
         appScanGui.DashboardPanels.Add(panel);
        
@@ -63,14 +63,14 @@ namespace IssueGaugeExtension {
     /// Static, so it is shared by every instance; refreshes that find it held are skipped, not
     /// queued.
     /// </summary>
-    static private object myObj = new System.Object();
+    static private object updateLock = new System.Object();
 
     public void UpdateSeverity()
     {
         // Set by a negative registry value; only this method is stopped, reset and severity-change
         // refreshes still run.
         if (disableIssueGauge) return;
-        if (!Monitor.TryEnter(myObj)) return;
+        if (!Monitor.TryEnter(updateLock)) return;
         int total = 0;
         if (appscan.Scan.ScanData.AppTreeRoot != null)
             total = appscan.Scan.ScanData.AppTreeRoot.GetIssues().Count;
@@ -79,9 +79,9 @@ namespace IssueGaugeExtension {
         if (total != lastNumberOfIssues)
         {
             lastNumberOfIssues = total;
-            f.UpdateSeverity(total,appscan.Scan.ScanData.getNIssues(Severity.HighSev), appscan.Scan.ScanData.getNIssues(Severity.MediumSev), appscan.Scan.ScanData.getNIssues(Severity.LowSev), appscan.Scan.ScanData.getNIssues(Severity.InfoSev));
+            gaugePanel.UpdateSeverity(total,appscan.Scan.ScanData.getNIssues(Severity.HighSev), appscan.Scan.ScanData.getNIssues(Severity.MediumSev), appscan.Scan.ScanData.getNIssues(Severity.LowSev), appscan.Scan.ScanData.getNIssues(Severity.InfoSev));
         }
-        Monitor.Exit(myObj);
+        Monitor.Exit(updateLock);
     }
 
     /// <summary>
@@ -90,19 +90,19 @@ namespace IssueGaugeExtension {
     /// </summary>
     public void UpdateSeverityAfterChange()
     {
-        if (!Monitor.TryEnter(myObj)) return;
+        if (!Monitor.TryEnter(updateLock)) return;
         int total = 0;
         if (appscan.Scan.ScanData.AppTreeRoot != null)
             total = appscan.Scan.ScanData.AppTreeRoot.GetIssues().Count;
-        f.UpdateSeverity(total, appscan.Scan.ScanData.getNIssues(Severity.HighSev), appscan.Scan.ScanData.getNIssues(Severity.MediumSev), appscan.Scan.ScanData.getNIssues(Severity.LowSev), appscan.Scan.ScanData.getNIssues(Severity.InfoSev));
-        Monitor.Exit(myObj);
+        gaugePanel.UpdateSeverity(total, appscan.Scan.ScanData.getNIssues(Severity.HighSev), appscan.Scan.ScanData.getNIssues(Severity.MediumSev), appscan.Scan.ScanData.getNIssues(Severity.LowSev), appscan.Scan.ScanData.getNIssues(Severity.InfoSev));
+        Monitor.Exit(updateLock);
     }
 
     private void Scan_TestStarting(object sender, TestStartingEventArgs e)
     {
-        if (f.InvokeRequired)
+        if (gaugePanel.InvokeRequired)
         {
-            f.BeginInvoke(new System.EventHandler<TestStartingEventArgs>(this.Scan_TestStarting), new object[] { sender, e });
+            gaugePanel.BeginInvoke(new System.EventHandler<TestStartingEventArgs>(this.Scan_TestStarting), new object[] { sender, e });
             return;
         }
         timer.Start();
@@ -110,14 +110,14 @@ namespace IssueGaugeExtension {
 
     private void Scan_ScanEnded(object sender, ScanEndedEventArgs e)
     {
-        if (f.InvokeRequired)
+        if (gaugePanel.InvokeRequired)
         {
-            f.BeginInvoke(new System.EventHandler<ScanEndedEventArgs>(this.Scan_ScanEnded), new object[] { sender, e });
+            gaugePanel.BeginInvoke(new System.EventHandler<ScanEndedEventArgs>(this.Scan_ScanEnded), new object[] { sender, e });
             return;
         }
         // Stops polling and takes one last reading for the finished scan.
         timer.Stop();
-        lock(myObj);
+        lock(updateLock);
         UpdateSeverity();
     }
 
@@ -130,21 +130,21 @@ namespace IssueGaugeExtension {
 
     private void Scan_LoadStarting(object sender, LoadStartingEventArgs e)
     {
-        if (f.InvokeRequired)
+        if (gaugePanel.InvokeRequired)
         {
-            f.BeginInvoke(new System.EventHandler<LoadStartingEventArgs>(this.Scan_LoadStarting), new object[] { sender, e });
+            gaugePanel.BeginInvoke(new System.EventHandler<LoadStartingEventArgs>(this.Scan_LoadStarting), new object[] { sender, e });
             return;
         }
         // Clears the bars while a scan is loading; LoadEnded then redraws them.
         lastNumberOfIssues = 0;
-        f.Reset();
+        gaugePanel.Reset();
     }
 
     private void Scan_LoadEnded(object sender, LoadEndedEventArgs e)
     {
-        if (f.InvokeRequired)
+        if (gaugePanel.InvokeRequired)
         {
-            f.BeginInvoke(new System.EventHandler<LoadEndedEventArgs>(this.Scan_LoadEnded), new object[] { sender, e });
+            gaugePanel.BeginInvoke(new System.EventHandler<LoadEndedEventArgs>(this.Scan_LoadEnded), new object[] { sender, e });
             return;
         }
         UpdateSeverity();
@@ -152,9 +152,9 @@ namespace IssueGaugeExtension {
 
     private void ScanData_VariantToBeRemoved(object sender, TestEventArgs e)
     {
-        if (f.InvokeRequired)
+        if (gaugePanel.InvokeRequired)
         {
-            f.BeginInvoke(new System.EventHandler<TestEventArgs>(this.ScanData_VariantToBeRemoved), new object[] { sender, e });
+            gaugePanel.BeginInvoke(new System.EventHandler<TestEventArgs>(this.ScanData_VariantToBeRemoved), new object[] { sender, e });
             return;
         }
         UpdateSeverity();
@@ -162,9 +162,9 @@ namespace IssueGaugeExtension {
 
     private void ScanData_IssueRemoved(object sender, IssueEventArgs e)
     {
-        if (f.InvokeRequired)
+        if (gaugePanel.InvokeRequired)
         {
-            f.BeginInvoke(new System.EventHandler<IssueEventArgs>(this.ScanData_IssueRemoved), new object[] { sender, e });
+            gaugePanel.BeginInvoke(new System.EventHandler<IssueEventArgs>(this.ScanData_IssueRemoved), new object[] { sender, e });
             return;
         }
         UpdateSeverity();
@@ -172,8 +172,8 @@ namespace IssueGaugeExtension {
 
     private void ScanData_IssueTypeSeverityChanged(object sender, IssueTypeSeverityChangedEventArgs e)
     {
-        if (f.InvokeRequired) {
-            f.BeginInvoke(new System.EventHandler<IssueTypeSeverityChangedEventArgs>(this.ScanData_IssueTypeSeverityChanged), new object[] { sender, e });
+        if (gaugePanel.InvokeRequired) {
+            gaugePanel.BeginInvoke(new System.EventHandler<IssueTypeSeverityChangedEventArgs>(this.ScanData_IssueTypeSeverityChanged), new object[] { sender, e });
             return;
         }
         UpdateSeverityAfterChange();
@@ -181,20 +181,20 @@ namespace IssueGaugeExtension {
 
     private void Scan_ScanDataReset(object sender, ResetScanDataEventArgs e)
     {
-        if (f.InvokeRequired)
+        if (gaugePanel.InvokeRequired)
         {
-            f.BeginInvoke(new System.EventHandler<ResetScanDataEventArgs>(this.Scan_ScanDataReset), new object[] { sender, e });
+            gaugePanel.BeginInvoke(new System.EventHandler<ResetScanDataEventArgs>(this.Scan_ScanDataReset), new object[] { sender, e });
             return;
         }
         lastNumberOfIssues = 0;
-        f.Reset();
+        gaugePanel.Reset();
     }
 
     private void updateInterval() {
          try {
-             string p = @"SOFTWARE\Watchfire\AppScan";
+             string keyPath = @"SOFTWARE\Watchfire\AppScan";
              string value = "IssueGaugeInterval";
-            using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(p))
+            using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyPath))
             if (rk != null) {         
                 // Defaults to 1300 ms when the value is absent; a non-integer value throws and is
                 // ignored, leaving the previous settings.
