@@ -136,20 +136,19 @@ namespace IssueGaugeExtension
             {
                 return;
             }
-            double tmp = total;
             Title.Visibility = Visibility.Visible;
             // The "Title" resource is a format string with the total as argument 0; a missing
             // resource gives an empty title.
-            Title.Content = string.Format(Strings.Instance.GetString("Title"), tmp);
+            Title.Content = string.Format(Strings.Instance.GetString("Title"), total);
 
-            System.Collections.ArrayList myList = new System.Collections.ArrayList(4);
-            myList.Add(high);
-            myList.Add(med);
-            myList.Add(low);
-            myList.Add(info);
+            System.Collections.ArrayList counts = new System.Collections.ArrayList(4);
+            counts.Add(high);
+            counts.Add(med);
+            counts.Add(low);
+            counts.Add(info);
             // Ascending sort leaves the largest count at index 3.
-            myList.Sort();
-            double max = (double)myList[3];
+            counts.Sort();
+            double max = (double)counts[3];
             double imageMax = LayoutRoot.RowDefinitions[1].ActualHeight;
             if (imageMax == 0)
             {
@@ -182,7 +181,7 @@ namespace IssueGaugeExtension
 
             da4.From = severityInfo.Height;
             da4.To = info * scale;
-            severityInfoValue.Content = (info).ToString();
+            severityInfoValue.Content = info.ToString();
             sbInfo.Begin(this);
         }
         catch { }
