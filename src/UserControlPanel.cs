@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms.Integration;
 
 namespace IssueGaugeExtension
@@ -48,15 +47,12 @@ namespace IssueGaugeExtension
 
       this.Controls.Add(eh);
       this.SizeChanged += new EventHandler(UserControlPanel_SizeChanged);
-
-      return;
     }
 
     private void UserControlPanel_SizeChanged(object sender, EventArgs e)
     {
-      Size p = this.Size;
       // A minimized or collapsed panel has no area to draw into, so no refresh is made.
-      if (p.Width > 0 && this.Size.Height > 0)
+      if (this.Size.Width > 0 && this.Size.Height > 0)
       {
         uc1.UpdateSeverity();
       }
